@@ -36,8 +36,7 @@ public class Pinkie : MonoBehaviour {
                 time += Time.deltaTime ;
             }
 
-            // A strict test: time equal to exactly 10 would stop advancing and never fire.
-            if (time > 10)
+            if (time >= 10)
             {
                 time = 0;
                 at.Attacking();

@@ -58,10 +58,9 @@ public class SceneController : MonoBehaviour
     public void CardInst()
     {
         Vector3 startPos = startPosit;
-        // Ten ids for a 2 by 4 grid: only indexes 0 to 7 are used, so after shuffling the deal can
-        // hold unpaired ids.
+        // Eight ids for a 2 by 4 grid, each an even number of times, so every card has a pair.
         int[] numbers = {
-            0, 2, 0, 1, 0, 1, 2, 0, 1 , 1
+            0, 2, 0, 1, 0, 1, 2, 0
             
             };
         numbers = ShuffleArray(numbers);
