@@ -1,6 +1,7 @@
 // The start: does the Unity host's part on the stand-in in stubs/. It builds each scene's objects
 // as the scene would hold them, runs frames and takes typed commands, one a line.
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -39,7 +40,7 @@ public static class Program
         float seconds = Step;
         if (words[0] == "click") Cards()[int.Parse(words[1]) - 1].OnMouseDown();
         else if (words[0] == "press") Host.button = words[1];
-        else if (words[0] == "wait") seconds = float.Parse(words[1]);
+        else if (words[0] == "wait") seconds = float.Parse(words[1], CultureInfo.InvariantCulture);
         else if (!Button(words[0])) return "no button " + words[0] + "\n";
         for (float t = 0; t < seconds; t += Step) Host.Frame(Step);
         return "";

@@ -111,7 +111,7 @@ public class GameTests
         var cmc = Find<CMC>();
         var pinkie = Find<Pinkie>();
         Program.Command("wait 9.5");
-        Assert.Contains("timetillattack: До атаки: 0.5\n", Program.Screen());
+        Assert.Contains("timetillattack: До атаки: " + 0.5f + "\n", Program.Screen());
         Assert.Equal(100, cmc.curHealth);
         // The frame that brings the timer to exactly 10 fires it.
         Program.Command("wait 0.25");
