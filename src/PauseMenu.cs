@@ -41,6 +41,10 @@ public class PauseMenu : MonoBehaviour {
     }
     public void MainMenu()
     {
+        // Leaving while paused must not carry timeScale 0 into the menu, whether this frame's Update
+        // runs before or after this button.
+        paused = false;
+        Time.timeScale = 1;
         SceneManager.LoadScene(0);
     }
     public void Quit()

@@ -152,8 +152,9 @@ public class GameTests
         Program.Command("Restart");
         Assert.True(cmc == null);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Program.Command("press Pause");
         Program.Command("MainMenu");
-        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.Contains("scene 0, timeScale 1\n", Program.Screen());
         Program.Command("Quit");
         Assert.True(Host.quit);
     }
