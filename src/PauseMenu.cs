@@ -43,7 +43,7 @@ public class PauseMenu : MonoBehaviour {
     {
         // Leaving while paused must not carry timeScale 0 into the menu, whether this frame's Update
         // runs before or after this button.
-        paused = false;
+        Resume();
         Time.timeScale = 1;
         SceneManager.LoadScene(0);
     }
