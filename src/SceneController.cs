@@ -79,14 +79,14 @@ public class SceneController : MonoBehaviour
                         card.transform.position = new Vector3(startPos.x, startPos.y, startPos.z);
                     } else
                     {
-                        card = Instantiate(originalCard2) as MemoryCard;
+                        card = Instantiate(originalCard2);
                         card.transform.position = new Vector3(startPos.x, startPos.y, startPos.z);
                     }
 
                 }
                 else
                 {
-                    card = Instantiate(originalCard2) as MemoryCard;
+                    card = Instantiate(originalCard2);
                 }
 
                 // Row-major index: column 3, row 1 gives 1*4+3 = 7.
