@@ -8,7 +8,7 @@ public class SceneController : MonoBehaviour
     public int gridCols = 4;
     public float offsetX = 2f;
     public float offsetY = 2.5f;
-    private Vector3 startPosit;
+    private Vector3 startPos;
     public GameObject startcard;
 
     [SerializeField] private MemoryCard originalCard;
@@ -33,7 +33,7 @@ public class SceneController : MonoBehaviour
 
     void Start()
     {
-        startPosit = originalCard.transform.position;
+        startPos = originalCard.transform.position;
         if (allcards == null)
         {
             allcards = GameObject.FindGameObjectsWithTag("card");
@@ -57,7 +57,6 @@ public class SceneController : MonoBehaviour
 
     public void CardInst()
     {
-        Vector3 startPos = startPosit;
         // Eight ids for a 2 by 4 grid, each an even number of times, so every card has a pair.
         int[] numbers = {
             0, 2, 0, 1, 0, 1, 2, 0
@@ -76,11 +75,11 @@ public class SceneController : MonoBehaviour
                     if (originalCard != null)
                     {
                         card = originalCard;
-                        card.transform.position = new Vector3(startPos.x, startPos.y, startPos.z);
+                        card.transform.position = startPos;
                     } else
                     {
                         card = Instantiate(originalCard2);
-                        card.transform.position = new Vector3(startPos.x, startPos.y, startPos.z);
+                        card.transform.position = startPos;
                     }
 
                 }
