@@ -21,7 +21,7 @@ public class Pinkie : MonoBehaviour {
     void Start () {
         ani = GetComponent<Animator>();
         curHealth = maxHealth;
-        healthPinkie.text = "Health: 100";
+        healthPinkie.text = "Health: " + maxHealth;
     }
 	
 	// Update is called once per frame
